@@ -8,9 +8,3 @@ public static class MiddleSceneData {
     public static BeforeRaceInfo BeforeRaceData;
     public static AfterRaceInfo AfterRaceData;
 }
-
-public enum RaceTypeE {
-    Qualification,
-    Group,
-    Final
-}

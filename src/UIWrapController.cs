@@ -65,7 +65,7 @@ public class UIWrapController : MonoBehaviour {
 	}
 	
 	public void VisibleMainPanel( bool _vis ){
-		RootPanel.SetActiveRecursively( true );
+		RootPanel.SetActiveRecursively( _vis );
 	}
 	
 	public string BestTimeToString( float _best ){

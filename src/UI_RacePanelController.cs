@@ -156,7 +156,7 @@ public class UI_RacePanelController : MonoBehaviour{
 		RaceInfoLabels[0].text = Localiz.Structs["RaceTracks"][ the_info.TrackID ] + ( ( the_info.TrackReverse )?Localiz.Dict["RaceReverse"] : string.Empty );
 		RaceInfoLabels[1].text = Localiz.GetLocalizeRaceType( (int) the_info.Type, the_info.RaceN );
 		// Lap text followed by the total distance from lap count and track lap length.
-		RaceInfoLabels[2].text = Localiz.Structs["RaceLaps"][ the_info.LapCount-1 ] + Localiz.GetLocalizeRaceDistance( the_info.LapCount, RaceDatabase.Tracks[ the_info.TrackID ].LapDistance );
+		RaceInfoLabels[2].text = Localiz.Structs["RaceLaps"][ the_info.LapCount-1 ] + Localiz.GetLocalizeRaceDistance( the_info.LapCount, RaceDatabase.Tracks[ the_info.TrackID ].Length );
 		RaceInfoLabels[3].text = the_info.RivalsCount.ToString();
 		RaceInfoLabels[4].text = Localiz.GetLocalizeRacePrizeCosts( the_info.PrizeCost, the_info.RivalsCount );
 	}	
