@@ -17,7 +17,14 @@ public static class Host
 		{
 			if (line.Trim() == "") continue;
 			Console.WriteLine("> " + line);
-			Execute(line);
+			try
+			{
+				Run(line);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Error: " + e.Message);
+			}
 		}
 	}
 
@@ -29,38 +36,31 @@ public static class Host
 		Engine.Frame();
 	}
 
-	public static void Execute(string _line)
+	public static void Run(string _line)
 	{
 		string[] words = _line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		int frames = 1;
-		try
+		switch (words[0])
 		{
-			switch (words[0])
-			{
-				case "frames": frames = int.Parse(words[1]); break;
-				case "key":
-					KeyCode key = Enum.Parse<KeyCode>(words[1]);
-					if (words[2] == "down") Engine.Keys.Add(key); else Engine.Keys.Remove(key);
-					break;
-				case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
-				case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
-				case "load": Engine.Load(int.Parse(words[1])); break;
-				case "set": Set(Find(words[1]), words[2], words[3], words[4]); break;
-				case "where":
-					Transform t = Find(words[1]).transform;
-					Console.WriteLine(words[1] + " position " + t.position + " rotation " + t.eulerAngles);
-					break;
-				case "screen":
-					foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null).ToArray()) Print(root, 0);
-					break;
-				default: Call(Find(words[0]), words[1], words.Skip(2).ToArray()); break;
-			}
-			for (int i = 0; i < frames; i++) Engine.Frame();
+			case "frames": frames = int.Parse(words[1]); break;
+			case "key":
+				KeyCode key = Enum.Parse<KeyCode>(words[1]);
+				if (words[2] == "down") Engine.Keys.Add(key); else Engine.Keys.Remove(key);
+				break;
+			case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+			case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+			case "load": Engine.Load(int.Parse(words[1])); break;
+			case "set": Set(Find(words[1]), words[2], words[3], words[4]); break;
+			case "where":
+				Transform t = Find(words[1]).transform;
+				Console.WriteLine(words[1] + " position " + t.position + " rotation " + t.eulerAngles);
+				break;
+			case "screen":
+				foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null).ToArray()) Print(root, 0);
+				break;
+			default: Call(Find(words[0]), words[1], words.Skip(2).ToArray()); break;
 		}
-		catch (Exception e)
-		{
-			Console.WriteLine("Error: " + e.Message);
-		}
+		for (int i = 0; i < frames; i++) Engine.Frame();
 	}
 
 	/// <summary>By name, an active object first; else by tag.</summary>

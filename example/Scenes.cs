@@ -89,6 +89,8 @@ public static class Scenes
 		GameObject car = Go(_name, null);
 		car.AddComponent<Rigidbody>();
 		car.AddComponent<Car_Controller>();
+		// The engine sound, which the loading window turns off.
+		car.AddComponent<AudioSource>();
 		Go("shadow", car.transform);
 		Add<MeshRenderer>("body", car.transform);
 		Transform wheels = Go("WheelColliders", car.transform).transform;

@@ -161,6 +161,7 @@ namespace UnityEngine
 		/// <summary>Destroys the current scene, builds the new one and wakes its behaviours.</summary>
 		public static void Load(int _index)
 		{
+			PendingLevel = -1;
 			foreach (GameObject g in Objects.ToArray()) g.Tear();
 			Routines.Clear();
 			Application.loadedLevelName = Scenes[_index].Key;
