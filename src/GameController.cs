@@ -24,8 +24,8 @@ public class GameController : MonoBehaviour
 		UIControl.Init(this);
 		CarsLoader.Init(this);
 
+		// CarsLoader.Init has shown the money, and a prize shows it again.
 		bool won = ApplyRaceResult();
-		UIControl.SetPlayerMoney(Data.Money);
 
 		if (!Data.StartWindowClosed)
 		{
