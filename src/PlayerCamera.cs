@@ -34,10 +34,13 @@ public class PlayerCamera: MonoBehaviour {
 	
 	void Update(){
 
-		// Searches each frame until a Player appears. The target must also carry a Rigidbody,
-		// which LateUpdate reads unchecked.
+		// Searches each frame until a Player appears; a target set in the inspector is kept. Either way
+		// its Rigidbody and controller are looked up here; the target must carry a Rigidbody, which
+		// LateUpdate reads unchecked.
 		if(!target && GameObject.FindGameObjectWithTag("Player")){	
 			target = GameObject.FindGameObjectWithTag("Player").transform;
+		}
+		if(target && !TargerRB){
 			TargerRB = target.GetComponent<Rigidbody>();
 			TargerCC = target.GetComponent<Car_Controller>();
 		}		

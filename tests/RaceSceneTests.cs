@@ -147,5 +147,12 @@ public class RaceSceneTests : GameTest
 		Assert.Equal(6f, camera.position.z, 1);
 		Do("set Player Car_Controller currentSpeed 2", "frames 60");
 		Assert.Equal(-6f, camera.position.z, 1);
+
+		// A camera whose target is set beforehand, as in the inspector, follows the same way.
+		GameObject other = new GameObject("InspectorCamera");
+		other.AddComponent<Camera>();
+		other.AddComponent<PlayerCamera>().target = PlayerCar.transform;
+		Do("frames 60");
+		Assert.Equal(-6f, other.transform.position.z, 1);
 	}
 }
