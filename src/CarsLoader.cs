@@ -44,7 +44,7 @@ public class CarsLoader : MonoBehaviour
 		UIController ui = GameControl.UIControl;
 		if (CurrentLevel > 0)
 		{
-			ui.SetCarUpdradedLevel(CurrentLevel);
+			ui.SetCarUpgradedLevel(CurrentLevel);
 			ui.UpdateUpgradeButton(CurrentLevel < 5);
 		}
 		else

@@ -80,7 +80,7 @@ public class UIController : MonoBehaviour
 	}
 
 
-	public void SetCarUpdradedLevel(int _level)
+	public void SetCarUpgradedLevel(int _level)
 	{
 		UpgradeLevel.rectTransform.parent.gameObject.SetActiveRecursively(true);
 		Price.rectTransform.parent.gameObject.SetActiveRecursively(false);
@@ -123,11 +123,11 @@ public class UIController : MonoBehaviour
 	{
 		for (int i=0; i<ParamsLines.Length; i++)
 		{
-			Vector2 lsd = ParamsLines[i].rectTransform.sizeDelta;
+			Vector2 line_size = ParamsLines[i].rectTransform.sizeDelta;
 			// Values are clamped to 1, and a full bar is 138 units wide, so 0.5 gives 69. _params
 			// needs at least ParamsLines.Length entries.
-			lsd.x = Mathf.Min(_params[i],1) * 138;
-			ParamsLines[i].rectTransform.sizeDelta = lsd;
+			line_size.x = Mathf.Min(_params[i],1) * 138;
+			ParamsLines[i].rectTransform.sizeDelta = line_size;
 		}
 	}
 
@@ -150,16 +150,16 @@ public class UIController : MonoBehaviour
 		CloseWindows();
 		ConfirmationWindow.SetActiveRecursively(true);
 
-		string lsd_text = Localiz.Dict[_text];
+		string window_text = Localiz.Dict[_text];
 		// A zero _param means the text is used unformatted, so a value of exactly 0 cannot be
 		// shown through it.
 		if (_param != 0f)
 		{
-			lsd_text = string.Format(lsd_text, _param*1000f);
+			window_text = string.Format(window_text, _param*1000f);
 		}
 		
 		CW_Title.text = Localiz.Dict[_title];
-		CW_Text.text = lsd_text;
+		CW_Text.text = window_text;
 		// The _buttons entry must hold at least two labels, one per button.
 		CW_ButtonsLabels[0].text = Localiz.Structs[_buttons][0];
 		CW_ButtonsLabels[1].text = Localiz.Structs[_buttons][1];
@@ -352,18 +352,18 @@ public class UIController : MonoBehaviour
 				// The countdown only acts when the whole-second part changes, so the text updates
 				// once per second rather than every frame. Starting at 11 it shows 10, 9 … 1, and
 				// opens the store when the value drops below 1.
-				int _integer = Mathf.FloorToInt(RateWindowRedirectTimer);
+				int prev_seconds = Mathf.FloorToInt(RateWindowRedirectTimer);
 				
 				RateWindowRedirectTimer -= Time.deltaTime;
 				
 				
-				int lsd = Mathf.FloorToInt(RateWindowRedirectTimer);
+				int seconds_left = Mathf.FloorToInt(RateWindowRedirectTimer);
 				
-				if (_integer != lsd)
+				if (prev_seconds != seconds_left)
 				{
-					if (lsd != 0)
+					if (seconds_left != 0)
 					{
-						RateWindowText.text = string.Format(Localiz.Dict["RateWindowRedirectText"], lsd);
+						RateWindowText.text = string.Format(Localiz.Dict["RateWindowRedirectText"], seconds_left);
 					}
 					else
 					{
