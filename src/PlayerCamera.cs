@@ -14,8 +14,8 @@ public class PlayerCamera: MonoBehaviour {
 	private bool RotateCamera;
 	private Vector3 lookAtVector;
 	private float usedDistance;
-	private Rigidbody TargerRB;
-	private Car_Controller TargerCC;
+	private Rigidbody TargetRB;
+	private Car_Controller TargetCC;
 	
 	// private variables
 	private float wantedRotationAngle;
@@ -40,9 +40,9 @@ public class PlayerCamera: MonoBehaviour {
 		if(!target && GameObject.FindGameObjectWithTag("Player")){	
 			target = GameObject.FindGameObjectWithTag("Player").transform;
 		}
-		if(target && !TargerRB){
-			TargerRB = target.GetComponent<Rigidbody>();
-			TargerCC = target.GetComponent<Car_Controller>();
+		if(target && !TargetRB){
+			TargetRB = target.GetComponent<Rigidbody>();
+			TargetCC = target.GetComponent<Car_Controller>();
 		}		
 	}
 	
@@ -64,14 +64,14 @@ public class PlayerCamera: MonoBehaviour {
 			wantedPosition.y = currentHeight;
 			
 			// Distance grows with speed. For example, 40 m/s gives 5 + 40*0.025 = 6.
-			usedDistance = Mathf.SmoothDampAngle(usedDistance, (distance + (TargerRB.velocity.magnitude*distanceMultiplier)), ref zVelocity, distanceSnapTime);
+			usedDistance = Mathf.SmoothDampAngle(usedDistance, (distance + (TargetRB.velocity.magnitude*distanceMultiplier)), ref zVelocity, distanceSnapTime);
 			
 			wantedPosition += Quaternion.Euler(0, currentRotationAngle, 0) *new Vector3(0, 0, -usedDistance);
 
 			// The angle set here is used on the next frame. It flips 180° when reversing above
 			// speed 3, when C is held, or when RotateCamera is on.
-			if (TargerCC) {
-				if ((TargerCC.reversing && TargerCC.currentSpeed > 3) || Input.GetKey (KeyCode.C) || RotateCamera) {
+			if (TargetCC) {
+				if ((TargetCC.reversing && TargetCC.currentSpeed > 3) || Input.GetKey (KeyCode.C) || RotateCamera) {
 				
 					wantedRotationAngle = target.eulerAngles.y + 180;
 
@@ -81,7 +81,7 @@ public class PlayerCamera: MonoBehaviour {
 
 				}
 			} else {
-				if(target != null && !TargerCC) {
+				if(target != null && !TargetCC) {
 					if (Input.GetKey(KeyCode.C)) {
 						
 						wantedRotationAngle = target.eulerAngles.y + 180;
