@@ -77,11 +77,11 @@ public class UIWrapController : MonoBehaviour {
 		string best = "{0:00}:{1:00}:{2:00}";
 		// Fraction of a second in hundredths, truncated: 83.456 gives 45, then 1 minute 23
 		// seconds, so "01:23:45".
-		int time = (int)( ( ( _best ) - Mathf.FloorToInt( _best ) )* 100);		
-		double min = Mathf.FloorToInt( _best );
-		int minutes = (int)min / 60;
-		int seconds = (int)min % 60;
-		best = string.Format( best, minutes, seconds, time );
+		int hundredths = (int)( ( ( _best ) - Mathf.FloorToInt( _best ) )* 100);		
+		int whole_seconds = Mathf.FloorToInt( _best );
+		int minutes = whole_seconds / 60;
+		int seconds = whole_seconds % 60;
+		best = string.Format( best, minutes, seconds, hundredths );
 		return best;
 	}
 	
