@@ -46,8 +46,8 @@ public class UI_RacePanelController : MonoBehaviour{
 		
 		// Index 0 is for a won race, 1 for a race only completed; background colors are
 		// translucent.
-		Color[] WinsColors = { new Color( 0.0f,  0.55f, 0.09f, 0.45f ), new Color( 0.56f, 0.56f, 0.00f, 0.45f ) };
-		Color[] LosesColors = { new Color( 0.0f,  0.65f, 0.09f ), new Color( 0.64f, 0.68f, 0.00f ) };
+		Color[] BackgroundColors = { new Color( 0.0f,  0.55f, 0.09f, 0.45f ), new Color( 0.56f, 0.56f, 0.00f, 0.45f ) };
+		Color[] LabelColors = { new Color( 0.0f,  0.65f, 0.09f ), new Color( 0.64f, 0.68f, 0.00f ) };
 						
 		// All races in the grid share the class of the first entry.
 		ClassName.text = Localiz.Structs["CarClasses"][(int) _races_info[0].Class ]; 
@@ -100,9 +100,9 @@ public class UI_RacePanelController : MonoBehaviour{
 					the_race_prize_t.localPosition = new Vector3( the_race_prize_t.localPosition.x, the_race_prize_t.localPosition.y + 19.77f, the_race_prize_t.localPosition.z );
 					
 					the_race_res_label_t.text = Localiz.GetLocalizeRaceResultLabel( race_info.Winner, race_info.Success ); 					
-					the_race_res_label_t.color = LosesColors[ the_race_state ];
+					the_race_res_label_t.color = LabelColors[ the_race_state ];
 										
-					the_race_item_img_t.color = WinsColors[ the_race_state ];						
+					the_race_item_img_t.color = BackgroundColors[ the_race_state ];						
 				}else{					
 					// A single space rather than empty.
 					the_race_res_label_t.text = " ";		
@@ -115,8 +115,8 @@ public class UI_RacePanelController : MonoBehaviour{
 					}else{
 						the_race_item_t.name = "block";
 						
-						Image block_imge_t =  the_race_item_t.FindChild ( "BlockImage" ).GetComponent<Image>();		
-						block_imge_t.enabled = true;
+						Image block_image_t =  the_race_item_t.FindChild ( "BlockImage" ).GetComponent<Image>();		
+						block_image_t.enabled = true;
 						
 						// Removing the Button leaves the locked item uninteractable.
 						Destroy( the_race_item_bt );
