@@ -159,12 +159,12 @@ public class RaceWrapController : MonoBehaviour
 
 				// WheelFrictionCurve is a struct, so the copy must be assigned back. RR receives
 				// RL's whole curve, not only the new slip.
-				WheelFrictionCurve test = car_transform.FindChild("WheelColliders").FindChild("WC_RL").GetComponent<WheelCollider>().sidewaysFriction;
+				WheelFrictionCurve rear_friction = car_transform.FindChild("WheelColliders").FindChild("WC_RL").GetComponent<WheelCollider>().sidewaysFriction;
 
-				test.extremumSlip = 0.07f;
+				rear_friction.extremumSlip = 0.07f;
 
-				car_transform.FindChild("WheelColliders").FindChild("WC_RL").GetComponent<WheelCollider>().sidewaysFriction = test;
-                car_transform.FindChild("WheelColliders").FindChild("WC_RR").GetComponent<WheelCollider>().sidewaysFriction = test;
+				car_transform.FindChild("WheelColliders").FindChild("WC_RL").GetComponent<WheelCollider>().sidewaysFriction = rear_friction;
+                car_transform.FindChild("WheelColliders").FindChild("WC_RR").GetComponent<WheelCollider>().sidewaysFriction = rear_friction;
 
                 car_go.AddComponent<CarShadowReflectionControl>().Init();
 			}
