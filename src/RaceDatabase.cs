@@ -125,7 +125,7 @@ public class RaceDatabase : MonoBehaviour {
 				int race_index = stage_n*6+race_n;
 				int class_index = (int)_class;	
 
-				float race_progress_rel = (float)race_index/30f;
+				float race_progress_rel = race_index/30f;
 
 				float car_boost = class_race_info.Boost;
 				// Rival torque scales from MinTorque toward MaxTorque across the table, plus 20%.
@@ -192,13 +192,13 @@ public class RaceDatabase : MonoBehaviour {
 
 				if(race_states[class_index][race_index] > 0)
 				{
-					int rate = race_states[class_index][race_index];
+					int place = race_states[class_index][race_index];
 					
-					if(rate == 1)
+					if(place == 1)
 					{
 						is_winner = true;
 					}else
-					if((race_type == RaceTypeE.Qualification && rate < 4) || (race_type == RaceTypeE.Group  && rate < 4))
+					if((race_type == RaceTypeE.Qualification && place < 4) || (race_type == RaceTypeE.Group  && place < 4))
 					{
 						is_success = true;
 					}
