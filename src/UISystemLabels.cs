@@ -24,24 +24,24 @@ public class UISystemLabels : MonoBehaviour {
 	public void Init(){
 		// Array entries map by index to the table of the same name, so inspector order must match
 		// table order.
-		var dictionary = Localiz.Structs;
+		var structs = Localiz.Structs;
 		
-		for( int i=0; i<CarInfoLabels.Length; i++ ) CarInfoLabels[i].text = dictionary["CarInfoLabels"][i];
+		for( int i=0; i<CarInfoLabels.Length; i++ ) CarInfoLabels[i].text = structs["CarInfoLabels"][i];
 		
-		for( int i=0; i<CarParamsLabels.Length; i++ ) CarParamsLabels[i].text = dictionary["CarParamsLabels"][i];
+		for( int i=0; i<CarParamsLabels.Length; i++ ) CarParamsLabels[i].text = structs["CarParamsLabels"][i];
 		
 		// Main button labels are shown upper-cased whatever the table holds.
-		for( int i=0; i<MainButtonsLabels.Length; i++ ) MainButtonsLabels[i].text = dictionary["MainButtonsLabels"][i].ToUpper ();
+		for( int i=0; i<MainButtonsLabels.Length; i++ ) MainButtonsLabels[i].text = structs["MainButtonsLabels"][i].ToUpper ();
 		
-		for( int i=0; i<RacePanelButtonsLabels.Length; i++ ) RacePanelButtonsLabels[i].text = dictionary["RacePanelButtonsLabels"][i];		
+		for( int i=0; i<RacePanelButtonsLabels.Length; i++ ) RacePanelButtonsLabels[i].text = structs["RacePanelButtonsLabels"][i];		
 		
 		PaintPanelTextLabel.text = Localiz.Dict["PaintWindowText"];
-		for( int i=0; i<PaintPanelsLabels.Length; i++ ) PaintPanelsLabels[i].text = dictionary["PaintPanelsLabels"][i];				
-		for( int i=0; i<PaintPanelButtonsLabels.Length; i++ ) PaintPanelButtonsLabels[i].text = dictionary["PaintPanelButtonsLabels"][i];
+		for( int i=0; i<PaintPanelsLabels.Length; i++ ) PaintPanelsLabels[i].text = structs["PaintPanelsLabels"][i];				
+		for( int i=0; i<PaintPanelButtonsLabels.Length; i++ ) PaintPanelButtonsLabels[i].text = structs["PaintPanelButtonsLabels"][i];
 		
-		for( int i=0; i<PlayersDataLabels.Length; i++ ) PlayersDataLabels[i].text = dictionary["PlayersDataLabels"][i];
+		for( int i=0; i<PlayersDataLabels.Length; i++ ) PlayersDataLabels[i].text = structs["PlayersDataLabels"][i];
 		
-		for( int i=0; i<RaceInfoLabels.Length; i++ ) RaceInfoLabels[i].text = dictionary["RaceInfoLabels"][i];
+		for( int i=0; i<RaceInfoLabels.Length; i++ ) RaceInfoLabels[i].text = structs["RaceInfoLabels"][i];
 		
 		IW_ContinueLabel.text = Localiz.Dict["IW_ContinueLabel"];
 		
