@@ -218,9 +218,7 @@ public class RaceWrapController : MonoBehaviour
 		if(BeforeRaceData == null)return 0;
 
 		string key_to_load = "BestTime" + Application.loadedLevelName.ToString() + BeforeRaceData.ReverseMode.ToString() + BeforeRaceData.RaceClass.ToString();
-		float time =  PlayerPrefs.GetFloat(key_to_load,0);
-
-		return time;
+		return PlayerPrefs.GetFloat(key_to_load,0);
 	}
 
 	

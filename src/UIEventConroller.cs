@@ -125,8 +125,7 @@ public class UIEventConroller : MonoBehaviour{
 	
 	public void StartRaceHandler(){
 		// Uses the last selected race, which stays set after a deselect.
-		int the_race_id = GC.UIControl.RacePanelControl.GetSelectedIndex();
-		GC.RacesDB.FillBeforeRaceInfo( the_race_id );
+		GC.RacesDB.FillBeforeRaceInfo( GC.UIControl.RacePanelControl.GetSelectedIndex() );
 		GC.UIControl.VisibleFullLoadingWindow( true );
 	}
 	
